@@ -52,6 +52,7 @@ namespace se5_data_viewer
 		private System.Windows.Forms.MenuItem menuItemFile;
 		private System.Data.DataSet myDataSet;
 		private String currentFileName;
+		private String lastFindText;
 
 		/// <summary>
 		/// Start the program, start the GUI, create an example data table
@@ -186,6 +187,7 @@ namespace se5_data_viewer
 			// 
 			this.menuItemFont.Index = 1;
 			this.menuItemFont.Text = "Font...";
+			this.menuItemFont.Click += new System.EventHandler(this.MenuItemFontClick);
 			// 
 			// menuItemHelp
 			// 
@@ -213,12 +215,14 @@ namespace se5_data_viewer
 			this.menuItemPaste.Index = 3;
 			this.menuItemPaste.Shortcut = System.Windows.Forms.Shortcut.CtrlV;
 			this.menuItemPaste.Text = "Paste";
+			this.menuItemPaste.Click += new System.EventHandler(this.MenuItemPasteClick);
 			// 
 			// menuItemSelectAll
 			// 
 			this.menuItemSelectAll.Index = 8;
 			this.menuItemSelectAll.Shortcut = System.Windows.Forms.Shortcut.CtrlA;
 			this.menuItemSelectAll.Text = "Select All";
+			this.menuItemSelectAll.Click += new System.EventHandler(this.MenuItemSelectAllClick);
 			// 
 			// textBox1
 			// 
@@ -247,6 +251,7 @@ namespace se5_data_viewer
 			// 
 			this.menuItemAbout.Index = 1;
 			this.menuItemAbout.Text = "About...";
+			this.menuItemAbout.Click += new System.EventHandler(this.MenuItemAboutClick);
 			// 
 			// menuItemHelpTopics
 			// 
@@ -267,12 +272,14 @@ namespace se5_data_viewer
 			this.menuItemCut.Index = 1;
 			this.menuItemCut.Shortcut = System.Windows.Forms.Shortcut.CtrlX;
 			this.menuItemCut.Text = "Cut";
+			this.menuItemCut.Click += new System.EventHandler(this.MenuItemCutClick);
 			// 
 			// menuItemCopy
 			// 
 			this.menuItemCopy.Index = 2;
 			this.menuItemCopy.Shortcut = System.Windows.Forms.Shortcut.CtrlC;
 			this.menuItemCopy.Text = "Copy";
+			this.menuItemCopy.Click += new System.EventHandler(this.MenuItemCopyClick);
 			// 
 			// dataGrid1
 			// 
@@ -294,6 +301,7 @@ namespace se5_data_viewer
 			this.menuItemFindNext.Index = 6;
 			this.menuItemFindNext.Shortcut = System.Windows.Forms.Shortcut.F3;
 			this.menuItemFindNext.Text = "Find Next";
+			this.menuItemFindNext.Click += new System.EventHandler(this.MenuItemFindNextClick);
 			// 
 			// tabController
 			// 
@@ -326,18 +334,21 @@ namespace se5_data_viewer
 			this.menuItemFind.Index = 5;
 			this.menuItemFind.Shortcut = System.Windows.Forms.Shortcut.CtrlF;
 			this.menuItemFind.Text = "Find...";
+			this.menuItemFind.Click += new System.EventHandler(this.MenuItemFindClick);
 			// 
 			// menuItemNewFile
 			// 
 			this.menuItemNewFile.Index = 0;
 			this.menuItemNewFile.Shortcut = System.Windows.Forms.Shortcut.CtrlN;
 			this.menuItemNewFile.Text = "New File";
+			this.menuItemNewFile.Click += new System.EventHandler(this.MenuItemNewFileClick);
 			// 
 			// menuItemReplace
 			// 
 			this.menuItemReplace.Index = 7;
 			this.menuItemReplace.Shortcut = System.Windows.Forms.Shortcut.CtrlH;
 			this.menuItemReplace.Text = "Replace...";
+			this.menuItemReplace.Click += new System.EventHandler(this.MenuItemReplaceClick);
 			// 
 			// mainMenu1
 			// 
@@ -361,6 +372,7 @@ namespace se5_data_viewer
 			this.menuItemUndo.Index = 0;
 			this.menuItemUndo.Shortcut = System.Windows.Forms.Shortcut.CtrlZ;
 			this.menuItemUndo.Text = "Undo";
+			this.menuItemUndo.Click += new System.EventHandler(this.MenuItemUndoClick);
 			// 
 			// menuItemExit
 			// 
@@ -373,6 +385,7 @@ namespace se5_data_viewer
 			this.menuItemDelete.Index = 4;
 			this.menuItemDelete.Shortcut = System.Windows.Forms.Shortcut.Del;
 			this.menuItemDelete.Text = "Delete";
+			this.menuItemDelete.Click += new System.EventHandler(this.MenuItemDeleteClick);
 			// 
 			// tabListView
 			// 
@@ -407,6 +420,7 @@ namespace se5_data_viewer
 			this.menuItemTimeDate.Index = 9;
 			this.menuItemTimeDate.Shortcut = System.Windows.Forms.Shortcut.F5;
 			this.menuItemTimeDate.Text = "Time/Date";
+			this.menuItemTimeDate.Click += new System.EventHandler(this.MenuItemTimeDateClick);
 			// 
 			// menuItemSaveAs
 			// 
@@ -614,6 +628,128 @@ namespace se5_data_viewer
 			readTextFile(currentFileName);
 			tabController.SelectedTab = tabSourceText;
 			statusBar1.Text = "Reloaded " + currentFileName;
+		}
+	
+		private void MenuItemNewFileClick(object sender, System.EventArgs e)
+		{
+			textBox1.Text = "";
+			currentFileName = null;
+			tabController.SelectedTab = tabSourceText;
+			statusBar1.Text = "New file.";
+		}
+	
+		// The editing commands act on the text box that has the focus: the source text, or the
+		// grid's cell editor while a cell is edited.
+		private void MenuItemUndoClick(object sender, System.EventArgs e)
+		{
+			TextBoxBase box = ActiveControl as TextBoxBase;
+			if(box != null) box.Undo();
+		}
+	
+		private void MenuItemCutClick(object sender, System.EventArgs e)
+		{
+			TextBoxBase box = ActiveControl as TextBoxBase;
+			if(box != null) box.Cut();
+		}
+	
+		private void MenuItemCopyClick(object sender, System.EventArgs e)
+		{
+			TextBoxBase box = ActiveControl as TextBoxBase;
+			if(box != null) box.Copy();
+		}
+	
+		private void MenuItemPasteClick(object sender, System.EventArgs e)
+		{
+			TextBoxBase box = ActiveControl as TextBoxBase;
+			if(box != null) box.Paste();
+		}
+	
+		private void MenuItemDeleteClick(object sender, System.EventArgs e)
+		{
+			TextBoxBase box = ActiveControl as TextBoxBase;
+			if(box == null) return;
+			// Like the Del key: the selection, or else the character after the caret.
+			if(box.SelectionLength == 0 && box.SelectionStart < box.TextLength)
+				box.SelectionLength = 1;
+			box.SelectedText = "";
+		}
+	
+		private void MenuItemSelectAllClick(object sender, System.EventArgs e)
+		{
+			TextBoxBase box = ActiveControl as TextBoxBase;
+			if(box != null) box.SelectAll();
+		}
+	
+		private void MenuItemTimeDateClick(object sender, System.EventArgs e)
+		{
+			TextBoxBase box = ActiveControl as TextBoxBase;
+			DateTime now = DateTime.Now;
+			if(box != null) box.SelectedText = now.ToShortTimeString() + " " + now.ToShortDateString();
+		}
+	
+		private void MenuItemFontClick(object sender, System.EventArgs e)
+		{
+			FontDialog fontDialog = new FontDialog();
+			fontDialog.Font = textBox1.Font;
+			if(fontDialog.ShowDialog() == DialogResult.OK)
+				textBox1.Font = fontDialog.Font;
+		}
+	
+		private void MenuItemAboutClick(object sender, System.EventArgs e)
+		{
+			MessageBox.Show("GUI with both a source-text view of the data file and a gui-type view.", this.Text);
+		}
+	
+		private void MenuItemFindClick(object sender, System.EventArgs e)
+		{
+			FindForm findForm = new FindForm(false);
+			if(findForm.ShowDialog(this) == DialogResult.OK && findForm.FindWhat != "") {
+				lastFindText = findForm.FindWhat;
+				findNext(lastFindText);
+			}
+		}
+	
+		private void MenuItemFindNextClick(object sender, System.EventArgs e)
+		{
+			if(lastFindText == null)
+				MenuItemFindClick(sender, e);
+			else
+				findNext(lastFindText);
+		}
+	
+		private void MenuItemReplaceClick(object sender, System.EventArgs e)
+		{
+			FindForm findForm = new FindForm(true);
+			if(findForm.ShowDialog(this) == DialogResult.OK && findForm.FindWhat != "") {
+				lastFindText = findForm.FindWhat;
+				replaceAll(lastFindText, findForm.ReplaceWith);
+			}
+		}
+	
+		private void findNext(string text)
+		{
+			// The search starts after the current selection, or at the caret when nothing is selected.
+			int index = textBox1.Text.IndexOf(text, textBox1.SelectionStart + textBox1.SelectionLength, StringComparison.Ordinal);
+			if(index < 0) {
+				statusBar1.Text = "Cannot find \"" + text + "\"";
+				return;
+			}
+			tabController.SelectedTab = tabSourceText;
+			textBox1.Select(index, text.Length);
+			textBox1.ScrollToCaret();
+		}
+	
+		private void replaceAll(string text, string replacement)
+		{
+			string source = textBox1.Text;
+			// Each match that Replace removes takes away text.Length characters.
+			int count = (source.Length - source.Replace(text, "").Length) / text.Length;
+			if(count == 0) {
+				statusBar1.Text = "Cannot find \"" + text + "\"";
+				return;
+			}
+			textBox1.Text = source.Replace(text, replacement);
+			statusBar1.Text = "Replaced " + count;
 		}
 }
 }
