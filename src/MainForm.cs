@@ -580,12 +580,10 @@ namespace se5_data_viewer
 		private void readTextFile(string fileName)
 		{
 			// OpenText reads the file as UTF-8.
-			StreamReader sr = File.OpenText(fileName);
-			
-			textBox1.Text = "";
-			textBox1.Text = sr.ReadToEnd();
-			
-			sr.Close();
+			using(StreamReader sr = File.OpenText(fileName)) {
+				textBox1.Text = "";
+				textBox1.Text = sr.ReadToEnd();
+			}
 		}
 	
 		private void saveTextFile(string fileName)
@@ -593,9 +591,9 @@ namespace se5_data_viewer
 			string text = textBox1.Text;
 			FileInfo fi = new FileInfo(fileName);
 			// CreateText overwrites an existing file and writes UTF-8.
-			StreamWriter sw = fi.CreateText();
-			sw.Write(text);
-			sw.Close();
+			using(StreamWriter sw = fi.CreateText()) {
+				sw.Write(text);
+			}
 		}
 	
 		private void MenuItemSaveClick(object sender, System.EventArgs e)
