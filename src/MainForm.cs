@@ -588,11 +588,9 @@ namespace se5_data_viewer
 	
 		private void saveTextFile(string fileName)
 		{
-			string text = textBox1.Text;
-			FileInfo fi = new FileInfo(fileName);
 			// CreateText overwrites an existing file and writes UTF-8.
-			using(StreamWriter sw = fi.CreateText()) {
-				sw.Write(text);
+			using(StreamWriter sw = File.CreateText(fileName)) {
+				sw.Write(textBox1.Text);
 			}
 		}
 	
